@@ -11,9 +11,9 @@ namespace PatternEditor
             Main_pattern pattern = new Main_pattern();
             pattern.Rails = new[] { new Rail { maxtick = 4, arguments = new float[] { 90, 0, 0, 0 } }, new Rail { maxtick = 0, arguments = new float[] { 0, 0, 0, 0 } } };
             vec2 scale = new vec2 { x = 2, y = 3 };
-            vec2 vector = pattern.patternGetVectorCoord(0, 1, scale, scale, scale, true);
-            Assert.Equal(-2, vector.x, 4);
-            Assert.Equal(0, vector.y, 4);
+            vec2 vector = pattern.patternGetVectorCoord(0, 2, scale, scale, scale, true);
+            Assert.Equal(0, vector.x, 4);
+            Assert.Equal(-3, vector.y, 4);
             vector = pattern.patternGetVectorCoord(1, 1, scale, scale, scale, true);
             Assert.Equal(2, vector.x, 4);
             Assert.Equal(0, vector.y, 4);
