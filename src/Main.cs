@@ -101,9 +101,11 @@ namespace PatternEditor
             if (e.Button != MouseButtons.Left)
                 return;
             int id = timeline.createEnemy(-160 + e.X * 640f / view.Width, 240 - e.Y * 960f / view.Height);
-            Text = id < 0 ? "PatternEditor: all " + timeline.NUMEN + " slots are in use" : "PatternEditor";
-            if (id >= 0)
+            if (id < 0)
+                Text = "PatternEditor: all " + timeline.NUMEN + " slots are in use";
+            else
             {
+                Text = "PatternEditor";
                 slot.Value = id;
                 showEnemy();
             }
